@@ -34,11 +34,44 @@ namespace Calculator
         /// </summary>
         public static double[] days = new double[12];
 
+        /// <summary>
+        /// Results of Calculate: energy a year without and with the ПЧВ and the saving in kWh,
+        /// the saving in roubles a year and the payback in months.
+        /// </summary>
+        public static double energyBefore;
+        public static double energyAfter;
+        public static double saving;
+        public static double savingCost;
+        public static double payback;
+
         private static XmlDocument LoadDevices()
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "devices.xml"));
             return doc;
+        }
+
+        /// <summary>
+        /// Without a ПЧВ the motor runs at its rated power through every working period. With it,
+        /// the motor of a pump or a fan slows to the flow needed and its power falls with the cube
+        /// of the speed; a compressor's power falls in proportion to its load.
+        /// </summary>
+        public static void Calculate()
+        {
+            // Each period is two hours long.
+            double hours = 2 * avgPowerCount * workDays;
+            energyBefore = power * hours;
+            energyAfter = 0;
+            for (int i = 0; i < 12; i++)
+                if (days[i] != 0)
+                {
+                    double load = days[i] / 100;
+                    double k = workMode == WorkMode.wmCompress ? load : load * load * load;
+                    energyAfter += power * 2 * workDays * k;
+                }
+            saving = energyBefore - energyAfter;
+            savingCost = saving * price;
+            payback = devicePrice / savingCost * 12;
         }
 
         /// <summary>

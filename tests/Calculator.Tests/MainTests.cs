@@ -34,5 +34,33 @@ namespace Calculator.Tests
             Assert.Equal("220", Main.GetVoltage(((XmlElement)alldevs[0]).GetAttribute("voltage")));
             Assert.Equal("380", Main.GetVoltage(((XmlElement)alldevs[5]).GetAttribute("voltage")));
         }
+
+        /// <summary>
+        /// Two periods at 50 and 100 per cent, 100 days, a 10 kW motor: 4000 kWh without the ПЧВ.
+        /// A pump's power falls with the cube of the load, a compressor's in proportion.
+        /// </summary>
+        [Theory]
+        [InlineData(Main.WorkMode.wmPump, 2250, 1750, 24)]
+        [InlineData(Main.WorkMode.wmCompress, 3000, 1000, 42)]
+        public void CalculateWorksOutTheSavingAndPayback(Main.WorkMode mode, double energyAfter, double saving, double payback)
+        {
+            Main.workMode = mode;
+            Main.power = 10;
+            Main.price = 5;
+            Main.devicePrice = 17500;
+            Main.days = new double[12];
+            Main.days[0] = 50;
+            Main.days[1] = 100;
+            Main.avgPowerCount = 2;
+            Main.workDays = 100;
+
+            Main.Calculate();
+
+            Assert.Equal(4000, Main.energyBefore, 6);
+            Assert.Equal(energyAfter, Main.energyAfter, 6);
+            Assert.Equal(saving, Main.saving, 6);
+            Assert.Equal(saving * 5, Main.savingCost, 6);
+            Assert.Equal(payback, Main.payback, 6);
+        }
     }
 }
