@@ -186,6 +186,12 @@ namespace Calculator
                     chkFebruary.IsChecked = chkMarch.IsChecked = chkApril.IsChecked = chkMay.IsChecked = chkJune.IsChecked =
                     chkJuly.IsChecked = chkAugust.IsChecked = chkSeptember.IsChecked = chkOctober.IsChecked = chkNovember.IsChecked = true;
             }
+            // A new average load from SelectPage puts every slider at it again.
+            if (Main.avgPowerHourChanged)
+            {
+                Main.avgPowerHourChanged = false;
+                ResetPower();
+            }
             ShowChart();
         }
     }

@@ -64,7 +64,7 @@ namespace Calculator
             // The field holds a percentage, so 75 becomes 0.75. A failed TryParse leaves 0, so an
             // empty field gives 0.
             Main.avgPowerHour /= 100;
-            // The flag is only ever set here, never cleared.
+            // PeriodsPage clears the flag when it resets its sliders to the new average.
             if (Main.avgPowerHour != prevCoeff)
                 Main.avgPowerHourChanged = true;
 
