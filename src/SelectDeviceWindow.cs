@@ -62,6 +62,8 @@ namespace Calculator
             if (string.IsNullOrEmpty(second))
             {
                 rbSecond.Visibility = Visibility.Hidden;
+                rbThird.Visibility = Visibility.Hidden;
+                rbFourth.Visibility = Visibility.Hidden;
                 return;
             }
             else rbSecond.Content = second;
