@@ -60,7 +60,7 @@ namespace Calculator
             Main.current = 0;
             double prevCoeff = Main.avgPowerHour;
             Main.avgPowerHour = 0;
-            Double.TryParse(txtAvgDay.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out Main.avgPowerHour);
+            Double.TryParse(txtAvgDay.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out Main.avgPowerHour);
             // The field holds a percentage, so 75 becomes 0.75. A failed TryParse leaves 0, so an
             // empty field gives 0.
             Main.avgPowerHour /= 100;
@@ -71,16 +71,16 @@ namespace Calculator
             // Power takes priority. Current is parsed only when power is missing, unparsable or
             // not positive, so a positive power leaves current at 0 and the search below matches
             // on power alone.
-            if (!Double.TryParse(txtPower.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out Main.power) || Main.power <= 0)
+            if (!Double.TryParse(txtPower.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out Main.power) || Main.power <= 0)
             {
-                if (!Double.TryParse(txtCurrent.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out Main.current) || Main.current <= 0)
+                if (!Double.TryParse(txtCurrent.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out Main.current) || Main.current <= 0)
                 {
                     ErrorWindow.ShowError("Пожалуйста укажите мощность или ток");
                     return;
                 }
             }
             // Any number that parses is accepted, including zero.
-            if (!Double.TryParse(txtPrice.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out Main.price))
+            if (!Double.TryParse(txtPrice.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out Main.price))
             {
                 ErrorWindow.ShowError("Пожалуйста укажите стоимость кВт/ч");
                 return;
@@ -452,9 +452,9 @@ namespace Calculator
         }
 
         /// <summary>
-        /// Lets through digits, '.', the numpad decimal key (the invariant-culture separator used
-        /// when parsing), editing and navigation keys, and any Ctrl or Alt combination such as
-        /// clipboard shortcuts. Every other key, including comma and letters, is swallowed.
+        /// Lets through digits, '.', the numpad decimal key (it types ',' in a Russian layout, which
+        /// btnNext_Click reads as '.'), editing and navigation keys, and any Ctrl or Alt combination
+        /// such as clipboard shortcuts. Every other key, including comma and letters, is swallowed.
         /// </summary>
         private void txt_PreviewKeyDown(object sender, KeyEventArgs e)
         {
