@@ -105,14 +105,15 @@ namespace Calculator
             Main.avgPowerHour = 0;
             Main.avgPowerCount = 0;
             // Periods set to 0 are left out of the average. For example, 50 and 100 with ten zeros
-            // give 150 / 2 = 75, which is stored as 0.75.
+            // give 150 / 2 = 75, which is stored as 0.75. With every period at 0 it stays 0.
             for (int i = 0; i < 12; i++)
                 if (Main.days[i] != 0)
                 {
                     Main.avgPowerHour += Main.days[i];
                     Main.avgPowerCount++;
                 }
-            Main.avgPowerHour /= Main.avgPowerCount;
+            if (Main.avgPowerCount != 0)
+                Main.avgPowerHour /= Main.avgPowerCount;
             Main.avgPowerHour /= 100;
             int weeks = 0;
             if (chkSunday.IsChecked.Value)
