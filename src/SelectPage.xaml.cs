@@ -21,6 +21,12 @@ namespace Calculator
         protected static bool initialized;
 
         /// <summary>
+        /// The average load last entered here. PeriodsPage overwrites Main.avgPowerHour with the
+        /// average of its sliders, so a new entry is judged against this value.
+        /// </summary>
+        private static double enteredAvgPowerHour;
+
+        /// <summary>
         /// Combo position is the device's position in the "//item" list plus one, because index 0
         /// holds the "not selected" placeholder. btnNext_Click and cmbDevice_SelectionChanged rely
         /// on this offset.
@@ -58,12 +64,13 @@ namespace Calculator
             //читаем мощность с клавиатуры
             Main.power = 0;
             Main.current = 0;
-            double prevCoeff = Main.avgPowerHour;
+            double prevCoeff = enteredAvgPowerHour;
             Main.avgPowerHour = 0;
             Double.TryParse(txtAvgDay.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out Main.avgPowerHour);
             // The field holds a percentage, so 75 becomes 0.75. A failed TryParse leaves 0, so an
             // empty field gives 0.
             Main.avgPowerHour /= 100;
+            enteredAvgPowerHour = Main.avgPowerHour;
             // PeriodsPage clears the flag when it resets its sliders to the new average.
             if (Main.avgPowerHour != prevCoeff)
                 Main.avgPowerHourChanged = true;
