@@ -98,13 +98,13 @@ namespace Calculator
             //не выбран ли тип
             if (cmbDevice.SelectedIndex == 0)
             {
-                // These are fixed slices of the item list. The "end" names hold counts, not end
-                // indexes: mechanical 0–4, electronic 5–16, new electronic 17–25, new mechanical
-                // 26–42. The list must keep this order and hold at least 43 items.
-                int startMech = 0, endMech = 5;
-                int startElec = 5, endElec = 12;
-                int startElecNew = 17, endElecNew = 9;
-                int startMechNew = 26, endMechNew = 17;
+                // These are fixed slices of the item list, each a start and a count: mechanical
+                // 0–4, electronic 5–16, new electronic 17–25, new mechanical 26–42. The list must
+                // keep this order and hold at least 43 items.
+                int startMech = 0, countMech = 5;
+                int startElec = 5, countElec = 12;
+                int startElecNew = 17, countElecNew = 9;
+                int startMechNew = 26, countMechNew = 17;
 
                 int bestMech = -1;
                 int bestElec = -1;
@@ -118,14 +118,14 @@ namespace Calculator
                 // out the two new groups. A count of 0 means that group's loop never runs.
                 if ((cbSleep.IsChecked == true || cbFire.IsChecked == true) == true)
                 {
-                    endMech = 0;
-                    endElec = 0;
+                    countMech = 0;
+                    countElec = 0;
                 }
                 else
                     if ((cbEncoder.IsChecked == true || cbBrake.IsChecked == true) == true)
                     {
-                        endElecNew = 0;
-                        endMechNew = 0;
+                        countElecNew = 0;
+                        countMechNew = 0;
                     }
 
                 #region ищем подходящее механическое устройство
@@ -134,7 +134,7 @@ namespace Calculator
                 // request. With cbHard checked, the first match is skipped and the next one is
                 // taken. Example: a request of 5.5 with ratings 4, 5.5, 7.5 picks 7.5. If the
                 // skipped match is the last one in the slice, the group finds nothing.
-                for (int i = startMech; i < startMech + endMech; i++)
+                for (int i = startMech; i < startMech + countMech; i++)
                 {
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
@@ -170,7 +170,7 @@ namespace Calculator
                 #region ищем подходящее электронное устройство
                 first = true;
                 // Same matching rule as the mechanical group.
-                for (int i = startElec; i < startElec + endElec; i++)
+                for (int i = startElec; i < startElec + countElec; i++)
                 {
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
@@ -204,7 +204,7 @@ namespace Calculator
                 #region ищем подходящее новое электронное устройство
                 first = true;
                 // Same matching rule as the mechanical group.
-                for (int i = startElecNew; i < startElecNew + endElecNew; i++)
+                for (int i = startElecNew; i < startElecNew + countElecNew; i++)
                 {
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
@@ -238,7 +238,7 @@ namespace Calculator
                 #region ищем подходящее новое механическое устройство
                 first = true;
                 // Same matching rule as the mechanical group.
-                for (int i = startMechNew; i < startMechNew + endMechNew; i++)
+                for (int i = startMechNew; i < startMechNew + countMechNew; i++)
                 {
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
