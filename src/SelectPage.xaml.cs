@@ -139,7 +139,6 @@ namespace Calculator
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     double devCurrent = Double.Parse(device.GetAttribute("current"), NumberStyles.Any, CultureInfo.InvariantCulture);
-                    double devPrice = Double.Parse(device.GetAttribute("price"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     //  при жестком выборе первое подходящее устройство пропускаем
                     if (Main.power != 0 && devPower >= Main.power)
                     {
@@ -175,7 +174,6 @@ namespace Calculator
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     double devCurrent = Double.Parse(device.GetAttribute("current"), NumberStyles.Any, CultureInfo.InvariantCulture);
-                    double devPrice = Double.Parse(device.GetAttribute("price"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     //  при жестком выборе первое подходящее устройство пропускаем
                     if (Main.power != 0 && devPower >= Main.power)
                     {
@@ -209,7 +207,6 @@ namespace Calculator
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     double devCurrent = Double.Parse(device.GetAttribute("current"), NumberStyles.Any, CultureInfo.InvariantCulture);
-                    double devPrice = Double.Parse(device.GetAttribute("price"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     //  при жестком выборе первое подходящее устройство пропускаем
                     if (Main.power != 0 && devPower >= Main.power)
                     {
@@ -243,7 +240,6 @@ namespace Calculator
                     XmlElement device = (XmlElement)(alldevs[i]);
                     double devPower = Double.Parse(device.GetAttribute("power"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     double devCurrent = Double.Parse(device.GetAttribute("current"), NumberStyles.Any, CultureInfo.InvariantCulture);
-                    double devPrice = Double.Parse(device.GetAttribute("price"), NumberStyles.Any, CultureInfo.InvariantCulture);
                     //  при жестком выборе первое подходящее устройство пропускаем
                     if (Main.power != 0 && devPower >= Main.power)
                     {
