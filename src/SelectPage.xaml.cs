@@ -116,13 +116,13 @@ namespace Calculator
 
                 // Fire or sleep rules out the first two groups. Otherwise, encoder or brake rules
                 // out the two new groups. A count of 0 means that group's loop never runs.
-                if ((cbSleep.IsChecked == true || cbFire.IsChecked == true) == true)
+                if (cbSleep.IsChecked == true || cbFire.IsChecked == true)
                 {
                     countMech = 0;
                     countElec = 0;
                 }
                 else
-                    if ((cbEncoder.IsChecked == true || cbBrake.IsChecked == true) == true)
+                    if (cbEncoder.IsChecked == true || cbBrake.IsChecked == true)
                     {
                         countElecNew = 0;
                         countMechNew = 0;
