@@ -478,7 +478,7 @@ namespace Calculator
                e.Key == Key.Down || e.Key == Key.Left || e.Key == Key.Right ||
                e.Key == Key.Up || e.Key == Key.Tab || e.Key == Key.Next ||
                e.Key == Key.Prior || e.Key == Key.Return ||
-               e.Key == Key.Return || e.Key == Key.Escape || e.Key == Key.Home ||
+               e.Key == Key.Escape || e.Key == Key.Home ||
                e.Key == Key.End);
 
             e.Handled = !isCommand && !isDigital && !isNumeral;
