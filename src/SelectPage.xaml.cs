@@ -39,9 +39,9 @@ namespace Calculator
 
             cmbDevice.Items.Add("Не выбран");
 
-            foreach (XmlElement xRoot in alldevs)
+            foreach (XmlElement device in alldevs)
             {
-                cmbDevice.Items.Add(xRoot.GetAttribute("name"));
+                cmbDevice.Items.Add(device.GetAttribute("name"));
             }
             // Selecting index 0 raises SelectionChanged, which runs the reset branch and clears
             // every input.
