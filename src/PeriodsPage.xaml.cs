@@ -115,21 +115,21 @@ namespace Calculator
             if (Main.avgPowerCount != 0)
                 Main.avgPowerHour /= Main.avgPowerCount;
             Main.avgPowerHour /= 100;
-            int weeks = 0;
+            int weekDays = 0;
             if (chkSunday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             if (chkMonday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             if (chkTuesday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             if (chkWednesday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             if (chkThursday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             if (chkFriday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             if (chkSaturday.IsChecked.Value)
-                weeks++;
+                weekDays++;
             int months = 0;
             if (chkDecember.IsChecked.Value)
                 months++;
@@ -157,7 +157,7 @@ namespace Calculator
                 months++;
             // Convert.ToInt32 rounds to the nearest integer. Five days over 12 months give 5 ×
             // 4.348 × 12 = 260.88, so 261; all seven days give 365.
-            Main.workDays = Convert.ToInt32(weeks * 4.348 * months);
+            Main.workDays = Convert.ToInt32(weekDays * 4.348 * months);
             if (Main.avgPowerCount == 0)
             {
                 ErrorWindow.ShowError("Пожалуйста укажите загрузку в день");
