@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ServiceModel.Syndication;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;

@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Data.OleDb;
 using System.Windows.Threading;
-using System.Windows.Forms;
 
 namespace Calculator
 {
