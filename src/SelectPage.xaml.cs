@@ -485,9 +485,9 @@ namespace Calculator
         }
 
         /// <summary>
-        /// Shared by the four feature boxes, but not cbHard. Checking encoder or brake disables
-        /// fire and sleep, and checking fire or sleep disables encoder and brake. With none
-        /// checked, every box is re-enabled, including cbHard.
+        /// Shared by the five feature boxes; cbHard's own state plays no part. Checking encoder or
+        /// brake disables fire and sleep, and checking fire or sleep disables encoder and brake.
+        /// With none checked, every box is re-enabled, including cbHard.
         /// </summary>
         private void cbHard_Checked(object sender, RoutedEventArgs e)
         {
